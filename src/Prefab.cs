@@ -167,9 +167,10 @@ public class Prefab : MonoBehaviour {
 		death_label.Text = "DEATH: "+deathVal.ToString("0");
 		initPrefab ();
 		playFlg = false;
-		// Stopping Sample also halts Rec when it is waiting inside it, so recording is stopped and
-		// shared here.
+		// Rec is stopped too, or a run still in its first second would start after the stop.
+		// Recording is stopped and shared here.
 		StopCoroutine ("Sample");
+		StopCoroutine ("Rec");
 		if(recFlg){
 			recFlg = false;
 			string gameName = "GAME of LIFE";
