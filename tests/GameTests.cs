@@ -40,4 +40,117 @@ public class GameTests {
 		Assert.True(Shown("LabelDisplay \"40\"") && Shown("Start") && Shown("NoWall") && !Shown("Wall"));
 		Assert.Contains("AudioSource: playing BGM_Start (loop)", log.ToString());
 	}
+
+	[Fact]
+	public void TapsToggleCellsOnlyWhileStopped() {
+		scene = new Scene();
+		scene.Tap((5, 5));
+		Assert.True(scene.Cells()[5, 5]);
+		scene.Tap((5, 5));
+		Assert.Equal(0, Live());
+		scene.Tap((1, 1), (1, 1), (1, 2), (1, 3));
+		scene.Tap((50, 50));
+		Assert.True(scene.Cells()[1, 1] && scene.Cells()[1, 2] && scene.Cells()[1, 3] && Live() == 3);
+		scene.Press("Start");
+		scene.Frames(1);
+		var playing = scene.Cells();
+		scene.Tap((0, 0));
+		Assert.Equal(playing, scene.Cells());
+	}
+
+	[Fact]
+	public void StartRunsGenerationsAndStopClears() {
+		scene = new Scene();
+		scene.Tap((5, 4), (5, 5), (5, 6));
+		scene.Press("Start");
+		Assert.True(Shown("Stop") && !Shown("Start"));
+		scene.Frames(1);
+		Assert.True(scene.Cells()[4, 5] && scene.Cells()[6, 5] && Live() == 3);
+		Counters(1, 2, 2);
+		scene.Frames(1);
+		Assert.True(scene.Cells()[5, 4] && scene.Cells()[5, 6] && Live() == 3);
+		Counters(2, 4, 4);
+		scene.Press("Stop");
+		Assert.Equal(0, Live());
+		Counters(0, 0, 0);
+		Assert.True(Shown("Start") && !Shown("Stop"));
+		scene.Press("Start");
+		Assert.NotEqual(0, Live());
+	}
+
+	[Fact]
+	public void WallStopsTheEdgesWrapping() {
+		scene = new Scene();
+		scene.Press("NoWall");
+		Assert.True(Shown("Wall") && !Shown("NoWall"));
+		foreach (bool wall in new[] { true, false }) {
+			scene.Tap((4, 0), (5, 0), (6, 0));
+			scene.Press("Start");
+			scene.Press(wall ? "Wall" : "NoWall");
+			scene.Frames(1);
+			Assert.Equal(!wall, scene.Cells()[5, 39]);
+			Assert.True(scene.Cells()[5, 1]);
+			Assert.True(Shown(wall ? "Wall" : "NoWall"));
+			scene.Press("Stop");
+			scene.Press("Wall");
+		}
+	}
+
+	[Fact]
+	public void CornersNeighbourAcrossBothEdgesOnlyWithoutAWall() {
+		scene = new Scene();
+		var corners = new[] { (0, 0), (0, 39), (39, 0), (39, 39) };
+		foreach (bool wall in new[] { false, true }) {
+			scene.Press(wall ? "NoWall" : "Wall");
+			foreach (var corner in corners) {
+				scene.Tap(corners.Where(c => c != corner).ToArray());
+				scene.Press("Start");
+				scene.Frames(1);
+				Assert.Equal(!wall, scene.Cells()[corner.Item1, corner.Item2]);
+				Assert.Equal(wall ? 0 : 4, Live());
+				scene.Press("Stop");
+			}
+		}
+	}
+
+	[Fact]
+	public void StartRunsTheRandPattern() {
+		scene = new Scene();
+		scene.Press("Rand");
+		var pattern = scene.Cells();
+		Assert.NotEqual(0, Live());
+		scene.Press("Start");
+		Assert.Equal(pattern, scene.Cells());
+	}
+
+	[Fact]
+	public void RewindRestoresTheStartingPatternSizeAndWall() {
+		scene = new Scene();
+		scene.Press("Rewind");
+		Assert.True(Live() == 0 && Shown("NoWall"));
+		scene.Press("NoWall");
+		scene.Tap((3, 1), (3, 2), (3, 3), (2, 3), (1, 2));
+		var pattern = scene.Cells();
+		scene.Press("Start");
+		scene.Frames(10);
+		scene.Press("Stop");
+		scene.Slide(20);
+		scene.Press("Wall");
+		scene.Press("Rewind");
+		Assert.Equal(pattern, scene.Cells());
+		Assert.True(Shown("LabelDisplay \"40\"") && Shown("Wall") && !Shown("NoWall"));
+	}
+
+	[Fact]
+	public void SliderResizesTheGridAndRefitsTheCamera() {
+		scene = new Scene();
+		scene.Slide(20);
+		Assert.Equal(20, scene.Cells().GetLength(0));
+		Assert.True(Shown("LabelDisplay \"20\""));
+		scene.Tap((19, 19));
+		Assert.True(scene.Cells()[19, 19] && Live() == 1);
+		scene.Slide(5);
+		Assert.Equal(10, scene.Cells().GetLength(1));
+		Assert.True(Shown("LabelDisplay \"10\""));
+	}
 }
