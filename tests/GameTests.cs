@@ -18,6 +18,8 @@ public class GameTests {
 
 	bool Shown(string line) => scene.Show().Split(Environment.NewLine).Contains(line);
 
+	int Count(string text) => log.ToString().Split(text).Length - 1;
+
 	int Live() => scene.Cells().Cast<bool>().Count(live => live);
 
 	void Counters(int life, int birth, int death) {
@@ -152,5 +154,89 @@ public class GameTests {
 		scene.Slide(5);
 		Assert.Equal(10, scene.Cells().GetLength(1));
 		Assert.True(Shown("LabelDisplay \"10\""));
+	}
+
+	[Fact]
+	public void RecordingRunsAfterASecondAndSharesOnStop() {
+		scene = new Scene();
+		scene.Press("Cam");
+		Assert.True(Shown("Rec") && !Shown("Start"));
+		scene.Press("Rec");
+		scene.Press("RecStop");
+		scene.Tap((5, 4), (5, 5), (5, 6));
+		scene.Frames(61);
+		Assert.True(scene.Cells()[5, 4] && Shown("Start"));
+		scene.Press("Cam");
+		scene.Press("Rec");
+		Assert.True(Shown("RecStop") && !Shown("Rec"));
+		Assert.Contains("Everyplay: recording started", log.ToString());
+		scene.Frames(60);
+		Assert.True(scene.Cells()[5, 4]);
+		scene.Frames(1);
+		Assert.True(scene.Cells()[4, 5] && !scene.Cells()[5, 4]);
+		scene.Press("RecStop");
+		Assert.Contains("Everyplay: recording stopped", log.ToString());
+		Assert.Contains("Everyplay: metadata GAMEofLIFE = GAME of LIFE", log.ToString());
+		Assert.Contains("Everyplay: sharing view opened", log.ToString());
+		Assert.True(Shown("Start") && Live() == 0);
+		scene.Press("Cam");
+		scene.Press("Cam");
+		Assert.True(Shown("Start") && !Shown("Rec"));
+		scene.Press("Start");
+		scene.Press("Cam");
+		Assert.True(Shown("Start") && Live() == 0);
+		scene.Press("Every");
+		Assert.Contains("Everyplay: opened", log.ToString());
+	}
+
+	[Fact]
+	public void ReviewPanelFadesWithABannerAndIgnoresClicksMidFade() {
+		scene = new Scene();
+		scene.Info();
+		Assert.True(scene.Panel.IsVisible);
+		scene.Frames(1);
+		Assert.Equal(1, Count(" shown"));
+		scene.Frames(7);
+		scene.Info();
+		Assert.True(scene.Panel.Opacity < 1);
+		scene.Frames(1);
+		Assert.Equal(1, scene.Panel.Opacity);
+		scene.Info();
+		scene.Frames(9);
+		Assert.True(!scene.Panel.IsVisible && scene.Panel.Opacity == 0);
+		Assert.Equal(1, Count(" destroyed"));
+		scene.Info();
+		scene.Frames(1);
+		Assert.True(Count(" created") == 2 && Count(" shown") == 2);
+	}
+
+	[Theory]
+	[InlineData("ja-JP", "TextLabel_JP TextLabel_BSM TextLabel_Review_title_JP TextLabel_Review_body_JP Button_Rate_JP Button_Cancel_JP")]
+	[InlineData("de-DE", "TextLabel TextLabel_BSM TextLabel_Review_title TextLabel_Review_body Button_Rate Button_Cancel")]
+	[InlineData("", "TextLabel TextLabel_BSM_EN TextLabel_Review_title TextLabel_Review_body Button_Rate Button_Cancel")]
+	public void ReviewPanelLabelsFollowTheSystemLanguage(string culture, string labels) {
+		CultureInfo.CurrentUICulture = new CultureInfo(culture);
+		scene = new Scene();
+		scene.Info();
+		Assert.Equal(labels.Split(' '), scene.PanelControls.Where(c => Shown(c.gameObject.name)).Select(c => c.gameObject.name));
+	}
+
+	[Fact]
+	public void LongRunsMayShowAnAdOnStopButRecordedRunsNever() {
+		scene = new Scene();
+		UnityEngine.Random.seed = 1;
+		scene.Slide(10);
+		for (int run = 0; run < 100 && !log.ToString().Contains("interstitial shown") && !scene.Panel.IsVisible; run++) {
+			scene.Press("Cam");
+			scene.Press("Rec");
+			scene.Frames(660);
+			scene.Press("RecStop");
+			Assert.False(log.ToString().Contains("interstitial shown") || scene.Panel.IsVisible);
+			scene.Press("Start");
+			Assert.Contains("interstitial loaded", log.ToString());
+			scene.Frames(600);
+			scene.Press("Stop");
+		}
+		Assert.True(log.ToString().Contains("interstitial shown") || scene.Panel.IsVisible);
 	}
 }
