@@ -123,7 +123,8 @@ public class Scene {
 		}
 		foreach (var control in Engine.Objects.Where(o => o.activeSelf).Select(o => o.GetComponent<dfControl>()))
 			if (control != null && control.IsVisible && (Panel.IsVisible || !PanelControls.Contains(control)))
-				text.AppendLine(control.gameObject.name + (control is dfLabel label && label.Text != null ? " \"" + label.Text + "\"" : ""));
+				text.AppendLine(control.gameObject.name + (control is dfLabel label && label.Text != null ? " \"" + label.Text + "\"" : "")
+					+ (control.Opacity < 1 ? " (opacity " + control.Opacity.ToString("0.00") + ")" : ""));
 		return text.ToString();
 	}
 }
