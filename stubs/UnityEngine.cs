@@ -56,7 +56,6 @@ namespace UnityEngine {
 				doomed.Remove(d);
 				Objects.Remove(d.go);
 			}
-			touches = new Touch[0];
 		}
 
 		internal static void Destroy(GameObject go, float t) {
