@@ -215,6 +215,7 @@ public class Panel_InfoEvents : MonoBehaviour {
 		else
 		{
 			menu.Opacity = 0;
+			busy = false;
 		}
 		
 	}

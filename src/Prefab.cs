@@ -165,6 +165,7 @@ public class Prefab : MonoBehaviour {
 		birth_label.Text = "BIRTH: "+birthVal.ToString("0");
 		deathVal = 0;
 		death_label.Text = "DEATH: "+deathVal.ToString("0");
+		DestroyPre();
 		initPrefab ();
 		playFlg = false;
 		// Rec is stopped too, or a run still in its first second would start after the stop.

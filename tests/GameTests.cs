@@ -208,6 +208,12 @@ public class GameTests {
 		scene.Info();
 		scene.Frames(1);
 		Assert.True(Count(" created") == 2 && Count(" shown") == 2);
+		// A close click on a panel already hidden elsewhere must not leave later clicks ignored.
+		scene.Frames(9);
+		scene.Panel.IsVisible = false;
+		scene.Info();
+		scene.Info();
+		Assert.True(scene.Panel.IsVisible);
 	}
 
 	[Theory]
