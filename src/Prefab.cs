@@ -206,15 +206,15 @@ public class Prefab : MonoBehaviour {
 	
 	void	DestroyPre(){
 		GameObject[] prefabs = GameObject.FindGameObjectsWithTag("Prefabs");
-		foreach(GameObject prebfab in prefabs){
-			Destroy(prebfab);
+		foreach(GameObject prefab in prefabs){
+			Destroy(prefab);
 		}
 	}
 	
 	void	DestroyRun(){
-		GameObject[] route = GameObject.FindGameObjectsWithTag("Run");
-		foreach(GameObject root in route){
-			Destroy(root);
+		GameObject[] runs = GameObject.FindGameObjectsWithTag("Run");
+		foreach(GameObject run in runs){
+			Destroy(run);
 		}
 	}
 	void	initPrefab(){
