@@ -72,7 +72,7 @@ public class Prefab : MonoBehaviour {
 	private bool AdFlg = false;
 
 	void	Awake(){
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 // Use this for initialization
@@ -109,7 +109,7 @@ public class Prefab : MonoBehaviour {
 		DestroyRun ();
 		if(rewindFlg){
 			valRowCol = rewindVal;
-			_slider.Value = (float)rewindVal;
+			_slider.Value = rewindVal;
 		}else{		
 			valRowCol = (int)_slider.Value;
 		}
@@ -141,7 +141,7 @@ public class Prefab : MonoBehaviour {
 	void	initCam(){
 		// Fits the grid's width to the screen: orthographicSize is half the visible height, so on
 		// a 1080x1920 screen with 40 columns it comes to 40/1080*1920/2 ≈ 35.6.
-		_camera.orthographicSize = ((float)maxCol / (float)Screen.width * Screen.height)/2;
+		_camera.orthographicSize = ((float)maxCol / Screen.width * Screen.height)/2;
 		_camera.transform.position = new Vector3((maxCol-1) / 2f, (maxRow-1) / 2f, -10);
 
 	}
