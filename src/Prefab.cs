@@ -62,7 +62,6 @@ public class Prefab : MonoBehaviour {
 	private dfButton button_recStop;
 	public Camera Cam;
 	private Camera _camera;
-	private GameObject zero;
 	private bool recFlg = false;
 	private bool wallFlg = false;
 	private bool rewindWallFlg = false;
@@ -223,7 +222,6 @@ public class Prefab : MonoBehaviour {
 			for(int col = 0; col < maxCol; col++){
 				string	X = string.Empty + row;
 				string	Y = string.Empty + col;
-				string	XY = X + "," + Y;
 				Vector3 position = new Vector3(1f * col, 1f * row, 0f);
 				GameObject cube 	= Instantiate(cube_0, position, Quaternion.identity) as GameObject;
 				cube.name = X + "," + Y;
@@ -364,8 +362,6 @@ public class Prefab : MonoBehaviour {
 			for(int col = 0; col < rewindVal; col++){
 				string	X = string.Empty + row;
 				string	Y = string.Empty + col;
-				string	XY = X + "," + Y;
-				Vector3 position = new Vector3(1f * col, 1f * row, 0f);
 				if(rewindLED[index] == 0){
 					Cube_1s[index].transform.localPosition = new Vector3(1f * col, 1f * row, 0f);
 					Cube_1s[index].SetActive(false);
@@ -394,7 +390,6 @@ public class Prefab : MonoBehaviour {
 			int rand = Random.Range(0, 6);
 		for(int row = 0; row  < maxRow; row++){
 			for(int col = 0; col < maxCol; col++){
-				Vector3 position = new Vector3(1f * col, 1f * row, 0f);
 				string	X = string.Empty + row;
 				string	Y = string.Empty + col;
 				switch(rand){
@@ -475,7 +470,6 @@ public class Prefab : MonoBehaviour {
 				ray = _camera.ScreenPointToRay(touch.position);
 				if(Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity)) {
 					touchFlg = true;
-					bool	prei = hit.collider.gameObject.CompareTag("Prefabs");
 					// Toggles each cell once per drag. Going back onto the same cell doesn't flip
 					// it again until the finger lifts.
 					if(beganName != hit.collider.gameObject.name){
@@ -702,8 +696,6 @@ public class Prefab : MonoBehaviour {
 					if(field==3){
 						string	X = string.Empty + row;
 						string	Y = string.Empty + col;
-						string	XY = X + "," + Y;
-						Vector3 position = new Vector3(1f * col, 1f * row, 0f);
 							Cube_1s[i].transform.localPosition = new Vector3(1f * col, 1f * row, 0f);
 							Cube_1s[i].SetActive(true);
 							Cube_1s[i].name = X + "," + Y;
@@ -724,7 +716,6 @@ public class Prefab : MonoBehaviour {
 				}else{
 						string	X = string.Empty + row;
 						string	Y = string.Empty + col;
-						string	XY = X + "," + Y;
 							Cube_1s[i].transform.localPosition = new Vector3(1f * col, 1f * row, 0f);
 							Cube_1s[i].SetActive(false);
 							Cube_1s[i].name = X + "," + Y;
