@@ -178,7 +178,7 @@ public class Panel_InfoEvents : MonoBehaviour {
 		var opacity = new dfAnimatedFloat(0, 1, 0.15f);
 		// Fades over 0.15 seconds and stops at 0.95, so the opacity is snapped to exactly 1
 		// afterwards.
-		while( (float)opacity < 1-0.05f) 
+		while( opacity < 1-0.05f) 
 		{
 			menu.Opacity = opacity;
 			yield return null;
@@ -201,7 +201,7 @@ public class Panel_InfoEvents : MonoBehaviour {
 			
 			var opacity = new dfAnimatedFloat(1, 0, 0.15f);
 			// Stops at 0.05, so the opacity is then forced to 0 before the panel is hidden.
-			while( (float)opacity > 0+0.05f) 
+			while( opacity > 0+0.05f) 
 			{
 				menu.Opacity = opacity;
 				yield return null;
